@@ -44,10 +44,15 @@ namespace FishSQLProfiler {
                 System.Security.AccessControl.InheritanceFlags.None,
                 System.Security.AccessControl.PropagationFlags.None);
             //注册信道
-            IpcServerChannel channel = new IpcServerChannel(ht, null, sd);
+            IpcServerChannel channel = Type.GetType("Mono.Runtime") != null ? new IpcServerChannel(ht, null) : NewChannel(ht, sd);
             ChannelServices.RegisterChannel(channel, false);
             //注册服务ProfilerService
             RemotingConfiguration.RegisterWellKnownServiceType(typeof(ProfilerService), MyConst.ObjectURI, WellKnownObjectMode.Singleton);
+        }
+
+        //Mono 没有这个构造函数
+        static IpcServerChannel NewChannel(Hashtable ht, System.Security.AccessControl.CommonSecurityDescriptor sd) {
+            return new IpcServerChannel(ht, null, sd);
         }
     }
 }

@@ -1,0 +1,6 @@
+namespace FishSQLProfilerLibrary {
+    public static class MyConst {
+        public const string ChannelPortName = "FishSQLProfiler";
+        public const string ObjectURI = "ProfilerService";
+    }
+}
