@@ -31,21 +31,24 @@ namespace FishSQLProfiler {
             ht["name"] = "ipc";
             ht["priority"] = "20";
             ht["portName"] = MyConst.ChannelPortName;//服务端管道名称
+            bool mono = Type.GetType("Mono.Runtime") != null;
             //设置通道安全参数
             System.Security.AccessControl.CommonSecurityDescriptor sd =
                 new System.Security.AccessControl.CommonSecurityDescriptor
                 (false, false, string.Empty);
-            System.Security.Principal.SecurityIdentifier sid =
-                new System.Security.Principal.SecurityIdentifier(
-                System.Security.Principal.WellKnownSidType.WorldSid, null);
-            sd.DiscretionaryAcl.AddAccess(
-                System.Security.AccessControl.AccessControlType.Allow,
-                sid, -1,
-                System.Security.AccessControl.InheritanceFlags.None,
-                System.Security.AccessControl.PropagationFlags.None);
+            if (!mono) {
+                System.Security.Principal.SecurityIdentifier sid =
+                    System.Security.Principal.WindowsIdentity.GetCurrent().User;
+                sd.DiscretionaryAcl.AddAccess(
+                    System.Security.AccessControl.AccessControlType.Allow,
+                    sid, -1,
+                    System.Security.AccessControl.InheritanceFlags.None,
+                    System.Security.AccessControl.PropagationFlags.None);
+            }
             //注册信道
-            IpcServerChannel channel = Type.GetType("Mono.Runtime") != null ? new IpcServerChannel(ht, null) : NewChannel(ht, sd);
-            ChannelServices.RegisterChannel(channel, false);
+            IpcServerChannel channel = mono ? new IpcServerChannel(ht, null) : NewChannel(ht, sd);
+            if (mono) chmod(System.IO.Path.GetTempPath() + MyConst.ChannelPortName, 384);//0600
+            ChannelServices.RegisterChannel(channel, !mono);
             //注册服务ProfilerService
             RemotingConfiguration.RegisterWellKnownServiceType(typeof(ProfilerService), MyConst.ObjectURI, WellKnownObjectMode.Singleton);
         }
@@ -54,5 +57,8 @@ namespace FishSQLProfiler {
         static IpcServerChannel NewChannel(Hashtable ht, System.Security.AccessControl.CommonSecurityDescriptor sd) {
             return new IpcServerChannel(ht, null, sd);
         }
+
+        [System.Runtime.InteropServices.DllImport("libc")]
+        static extern int chmod(string path, int mode);
     }
 }
